@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LineOfSightCapture : MonoBehaviour {
+	//Be sure to orient your object with the correct forward
+	public NavMeshAgent agent;
+	public Transform lineOfSightPoint;
+	public GameObject rayBeam;
+	public LayerMask mask;
+	void OnTriggerStay(Collider col) {
+		// Only colliders tagged "ShotPoint" are tested, and only inside this trigger.
+		if(col.tag == "ShotPoint") {
+			Debug.Log("The collider: " + col.name + " was discovered...!");
+			// A clear line from lineOfSightPoint to the target, with nothing on mask in between,
+			// counts as being seen; the check repeats every physics step while the target stays in
+			// the trigger.
+			if(!Physics.Linecast(lineOfSightPoint.position,col.transform.position,mask)) {
+				// Spawns the beam visual, which travels from this sentry's eye to the target.
+				GameObject temp = Instantiate(rayBeam,lineOfSightPoint.position,Quaternion.identity) as GameObject;
+				temp.GetComponent<RayEffect>().worldPositionStart = lineOfSightPoint.position;
+				temp.GetComponent<RayEffect>().worldPositionEnd = col.transform.position;
+
+				//Tell this person to die, since it hit us
+				col.gameObject.BroadcastMessage("Die",SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+}
