@@ -50,12 +50,14 @@ public class PatrolRoute : MonoBehaviour {
 				currentPoint = 0;
 			} else {
 				traversalDirection *= -1;
-				currentPoint += traversalDirection;
+				currentPoint += traversalDirection * 2;
 			}
 		} else if(currentPoint < 0) { //in the case that we're traversing the path backwards
 			traversalDirection *= -1;
-			currentPoint += traversalDirection;
+			currentPoint += traversalDirection * 2;
 		}
+		// A single point stays put.
+		currentPoint = Mathf.Clamp(currentPoint,0,patrolPoints.Length-1);
 		agent.SetDestination(patrolPoints[currentPoint]);
 		arrivedAtDestination = false;
 	}

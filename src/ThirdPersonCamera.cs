@@ -33,7 +33,11 @@ public class ThirdPersonCamera : MonoBehaviour {
 			}
 		}
 
-		SetPositioning();
+		if(deathFocus && subject != null) {
+			DeathCircleMode();
+		} else {
+			SetPositioning();
+		}
 
 	}
 

@@ -53,6 +53,9 @@ public class ThirdPersonMovement : MonoBehaviour {
 			// Vertical speed resets on the ground before gravity is added, so a grounded frame
 			// still carries a small downward push that keeps the controller in contact.
 			verticalVelocity = 0;
+			if(UnityEngine.Input.GetButtonDown("Jump")) {
+				Jump();
+			}
 		}
 		ApplyGravity();
 		
