@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program {
 	public static void Main() {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Scenes.Register();
 		Host.Load(0);
 		Host.Frame();

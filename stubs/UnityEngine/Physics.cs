@@ -18,8 +18,11 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			Vector3 unit = direction.normalized;
 			foreach(Collider box in Host.Parts<Collider>()) {
+				if(box.isTrigger || (layerMask & 1 << box.gameObject.layer) == 0) {
+					continue;
+				}
 				float distance = box.Enter(origin, unit);
-				if(!box.isTrigger && (layerMask & 1 << box.gameObject.layer) != 0 && distance >= 0 && distance <= maxDistance) {
+				if(distance >= 0 && distance <= maxDistance) {
 					hitInfo = new RaycastHit { point = origin + unit * distance, distance = distance, collider = box };
 					maxDistance = distance;
 				}
