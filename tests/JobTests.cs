@@ -10,6 +10,10 @@ using Xunit;
 /// </summary>
 public class JobTests {
 	public JobTests() {
+		Restart();
+	}
+
+	static void Restart() {
 		Host.Reset();
 		GameTime.ResumeGame();
 		Scenes.Register();
@@ -103,8 +107,7 @@ public class JobTests {
 
 	// The x of each patrol point that the sentry reaches, in order.
 	static List<float> Stops(bool loopPath, Vector3[] patrolPoints, float seconds) {
-		Host.Reset();
-		Scenes.Register();
+		Restart();
 		StartLevel();
 		PatrolRoute route = GameObject.Find("Sentry").GetComponent<PatrolRoute>();
 		route.loopPath = loopPath;

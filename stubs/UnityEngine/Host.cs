@@ -14,7 +14,7 @@ namespace UnityEngine {
 		public static readonly List<string> drawn = new List<string>();
 		/// <summary>Names of the clips played; the host clears it when it has read them.</summary>
 		public static readonly List<string> sounds = new List<string>();
-		public static readonly List<(Vector3 from, Vector3 to, Color color)> lines = new List<(Vector3, Vector3, Color)>();
+		internal static readonly List<(Vector3 from, Vector3 to, Color color)> lines = new List<(Vector3, Vector3, Color)>();
 		public static bool quit;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> doomed = new List<Object>();
@@ -91,14 +91,16 @@ namespace UnityEngine {
 			}
 			Parts<NavMeshAgent>().ForEach(agent => agent.Step());
 			Triggers();
-			Behaviours().ForEach(behaviour => behaviour.Call("Update", null));
+			// Behaviours added during the frame start in the next one, so one list serves each phase.
+			List<MonoBehaviour> running = Parts<MonoBehaviour>().Where(b => b.started).ToList();
+			running.ForEach(behaviour => behaviour.Call("Update", null));
 			foreach(var waiting in routines.Where(r => r.wakeFrame <= frame).ToList()) {
 				routines.Remove(waiting);
 				Advance(waiting.owner, waiting.routine);
 			}
-			Behaviours().ForEach(behaviour => behaviour.Call("LateUpdate", null));
+			running.ForEach(behaviour => behaviour.Call("LateUpdate", null));
 			drawn.Clear();
-			Behaviours().ForEach(behaviour => behaviour.Call("OnGUI", null));
+			running.ForEach(behaviour => behaviour.Call("OnGUI", null));
 			foreach(Object obj in doomed.ToList()) {
 				if(obj is GameObject) {
 					Kill((GameObject)obj);
@@ -128,8 +130,6 @@ namespace UnityEngine {
 		}
 
 		internal static List<T> Parts<T>() where T : Component { return objects.SelectMany(o => o.components).OfType<T>().ToList(); }
-
-		static List<MonoBehaviour> Behaviours() { return Parts<MonoBehaviour>().Where(b => b.started).ToList(); }
 
 		// Overlapping pairs of which one is a trigger: OnTriggerEnter on the first step, OnTriggerStay
 		// on every step, on both objects.
