@@ -6,14 +6,17 @@ public class LineOfSightCapture : MonoBehaviour {
 	public Transform lineOfSightPoint;
 	public GameObject rayBeam;
 	public LayerMask mask;
+	private bool captured;
 	void OnTriggerStay(Collider col) {
-		// Only colliders tagged "ShotPoint" are tested, and only inside this trigger.
-		if(col.tag == "ShotPoint") {
+		// Only colliders tagged "ShotPoint" are tested, and only inside this trigger, until one is
+		// captured.
+		if(!captured && col.tag == "ShotPoint") {
 			Debug.Log("The collider: " + col.name + " was discovered...!");
 			// A clear line from lineOfSightPoint to the target, with nothing on mask in between,
 			// counts as being seen; the check repeats every physics step while the target stays in
-			// the trigger.
+			// the trigger unseen.
 			if(!Physics.Linecast(lineOfSightPoint.position,col.transform.position,mask)) {
+				captured = true;
 				// Spawns the beam visual, which travels from this sentry's eye to the target.
 				GameObject temp = Instantiate(rayBeam,lineOfSightPoint.position,Quaternion.identity) as GameObject;
 				temp.GetComponent<RayEffect>().worldPositionStart = lineOfSightPoint.position;

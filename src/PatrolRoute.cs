@@ -27,7 +27,7 @@ public class PatrolRoute : MonoBehaviour {
 		}
 
 		// The flag makes sure only one wait coroutine starts per arrival.
-		if(!arrivedAtDestination && agent.remainingDistance <= agent.stoppingDistance) {
+		if(!arrivedAtDestination && patrolPoints.Length > 0 && agent.remainingDistance <= agent.stoppingDistance) {
 			arrivedAtDestination = true;
 			StartCoroutine(WaitAtPatrolPointThenAdvance());
 		}

@@ -61,6 +61,8 @@ public class ThirdPersonCamera : MonoBehaviour {
 		// cameraSensitivity.
 		yAngle += (cameraSensitivity * Time.deltaTime * Input.GetAxis("Mouse X"));
 		xAngle -= (cameraSensitivity * Time.deltaTime * Input.GetAxis("Mouse Y"));
+		// The pitch stays short of straight up or down, so the camera never flips over the subject.
+		xAngle = Mathf.Clamp(xAngle > 180 ? xAngle - 360 : xAngle,-89,89);
 		Quaternion rotation = Quaternion.Euler(xAngle,yAngle,0);
 
 		SetOrientation(rotation);

@@ -6,10 +6,10 @@ public class ThirdPersonMovement : MonoBehaviour {
 	public float movementSpeed = 5.0f;
 	public float jumpingPower = 10.0f;
 	/// <summary>
-	/// Read from the project's physics settings when the field initialises, so it is negative under
+	/// Read from the project's physics settings when the script starts, so it is negative under
 	/// the usual gravity.
 	/// </summary>
-	public float gravity = Physics.gravity.y;
+	public float gravity;
 	public LayerMask environmentLayers;
 	private Vector3 inputDirection = Vector3.zero;
 	private Transform movementReferencePoint;
@@ -23,6 +23,7 @@ public class ThirdPersonMovement : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		gravity = Physics.gravity.y;
 		movementReferencePoint = Camera.main.transform;
 		controller = GetComponent<CharacterController>();
 		// With a zero center, the origin is at mid-height, so the probe has to reach half the
@@ -102,9 +103,9 @@ public class ThirdPersonMovement : MonoBehaviour {
 	//Tests if we're grounded, allowing us to affect the grounding test to allow us to step down by a skin width
 	private bool IsGrounded() {
 		RaycastHit hit;
-		// Snaps down onto ground within twice stepDistance of the feet, so walking down steps is
-		// not treated as airborne.
-		if(!controller.isGrounded && verticalVelocity >= minimalFalling && verticalVelocity <= 0 && Physics.Raycast(transform.position + Vector3.up*0.1f,-Vector3.up,out hit,stepDistance * 2,environmentLayers)) { 
+		// While falling no more than minimalFalling a frame, snaps down onto ground within twice
+		// stepDistance of the feet, so walking down steps is not treated as airborne.
+		if(!controller.isGrounded && verticalVelocity * GameTime.deltaTime >= -minimalFalling && verticalVelocity <= 0 && Physics.Raycast(transform.position + Vector3.up*0.1f,-Vector3.up,out hit,stepDistance * 2,environmentLayers)) { 
 			//Essentially, we're here if we're not grounded, our controller said that 
 			//we're not, but was within falling range (thus wasn't airborne), and the 
 			//below step down test was true.  This means that the player was essentially 

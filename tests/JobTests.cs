@@ -82,6 +82,21 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void WalkingOffAStepSnapsDownOntoTheFloor() {
+		Transform player = StartLevel().transform;
+		GameObject step = new GameObject("Step");
+		step.layer = 8;
+		step.AddComponent<BoxCollider>().size = new Vector3(2,0.6f,2);
+		player.position = new Vector3(0,1.3f,0);
+		Host.Hold("Vertical",1);
+		for(int frame = 0; frame < 90; frame++) {
+			Host.Frame();
+			Assert.False(player.position.y > 1.01f && player.position.y < 1.29f);
+		}
+		Assert.Equal(1,player.position.y,3);
+	}
+
+	[Fact]
 	public void CameraIsPulledInByTheBackWallAndOrbitsAtItsDistance() {
 		StartLevel();
 		Host.Frame();
@@ -154,6 +169,7 @@ public class JobTests {
 		Host.Frame();
 		Assert.NotNull(GameObject.Find("RayBeam(Clone)"));
 		Host.Run(0.2f);
+		Assert.Single(Host.Roots(),root => root.name == "RayBeam(Clone)");
 		Assert.Null(GameObject.Find("Player"));
 		Host.Run(3);
 		Assert.NotSame(player,GameObject.Find("Player"));

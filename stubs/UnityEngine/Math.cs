@@ -57,6 +57,7 @@ namespace UnityEngine {
 		public const float Infinity = float.PositiveInfinity;
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+		public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Math.Clamp(t, 0, 1); }
 		// Lerps the short way round the circle.
