@@ -42,25 +42,25 @@ public class ThirdPersonMovement : MonoBehaviour {
 	void Update () {
 	
 		//Setup our movement axes, inputs are locked to our reference point, which are characters are either wholly or partially attached to (like many characters are!)
-		Vector3 temp = movementReferencePoint.forward;
+		Vector3 cameraForward = movementReferencePoint.forward;
 		// The camera forward is flattened, so looking up or down does not change the ground speed.
-		temp = new Vector3(temp.x,0,temp.z).normalized;
+		cameraForward = new Vector3(cameraForward.x,0,cameraForward.z).normalized;
 			
 		// Right-hand axis perpendicular to the flattened forward, from a 90 degree turn about Y.
-		Vector3 tempTwo = new Vector3(temp.z,0,-temp.x).normalized;
+		Vector3 cameraRight = new Vector3(cameraForward.z,0,-cameraForward.x).normalized;
 		
 		grounded = IsGrounded();
 		if(grounded) {
 			// Vertical speed resets on the ground before gravity is added, so a grounded frame
 			// still carries a small downward push that keeps the controller in contact.
 			verticalVelocity = 0;
-			if(UnityEngine.Input.GetButtonDown("Jump")) {
+			if(Input.GetButtonDown("Jump")) {
 				Jump();
 			}
 		}
 		ApplyGravity();
 		
-		inputDirection = UnityEngine.Input.GetAxis("Horizontal") * tempTwo + UnityEngine.Input.GetAxis("Vertical") * temp;
+		inputDirection = Input.GetAxis("Horizontal") * cameraRight + Input.GetAxis("Vertical") * cameraForward;
 		
 		//Cap our movement magnitude to 1
 		Vector3 direction = inputDirection.normalized;
