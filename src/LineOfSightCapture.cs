@@ -18,9 +18,9 @@ public class LineOfSightCapture : MonoBehaviour {
 			if(!Physics.Linecast(lineOfSightPoint.position,col.transform.position,mask)) {
 				captured = true;
 				// Spawns the beam visual, which travels from this sentry's eye to the target.
-				GameObject temp = Instantiate(rayBeam,lineOfSightPoint.position,Quaternion.identity) as GameObject;
-				temp.GetComponent<RayEffect>().worldPositionStart = lineOfSightPoint.position;
-				temp.GetComponent<RayEffect>().worldPositionEnd = col.transform.position;
+				GameObject beam = Instantiate(rayBeam,lineOfSightPoint.position,Quaternion.identity) as GameObject;
+				beam.GetComponent<RayEffect>().worldPositionStart = lineOfSightPoint.position;
+				beam.GetComponent<RayEffect>().worldPositionEnd = col.transform.position;
 
 				//Tell this person to die, since it hit us
 				col.gameObject.BroadcastMessage("Die",SendMessageOptions.DontRequireReceiver);

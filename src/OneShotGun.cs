@@ -34,9 +34,9 @@ public class OneShotGun : MonoBehaviour, IUsable {
 			lookDirection = new Vector3(lookDirection.x,0,lookDirection.z).normalized;
 			controller.SetHeading(lookDirection);
 
-			GameObject temp = Instantiate(rayBlast,fireReferencePoint.position,Quaternion.identity) as GameObject;
-			temp.GetComponent<RayEffect>().worldPositionStart = fireReferencePoint.position;
-			temp.GetComponent<RayEffect>().worldPositionEnd = hit.point;
+			GameObject blast = Instantiate(rayBlast,fireReferencePoint.position,Quaternion.identity) as GameObject;
+			blast.GetComponent<RayEffect>().worldPositionStart = fireReferencePoint.position;
+			blast.GetComponent<RayEffect>().worldPositionEnd = hit.point;
 			hit.collider.gameObject.BroadcastMessage("Die",SendMessageOptions.DontRequireReceiver);
 
 			// Removes only this component, so later fire presses do nothing.
