@@ -85,7 +85,7 @@ public class JobTests {
 	public void WalkingOffAStepSnapsDownOntoTheFloor() {
 		Transform player = StartLevel().transform;
 		GameObject step = new GameObject("Step");
-		step.layer = 8;
+		step.layer = Find("Floor").gameObject.layer;
 		step.AddComponent<BoxCollider>().size = new Vector3(2,0.6f,2);
 		player.position = new Vector3(0,1.3f,0);
 		Host.Hold("Vertical",1);
